@@ -41,7 +41,7 @@ namespace Org.Utils
             using (var writer = new StringWriter())
             {
                 serializer.Serialize(writer, dataobject);
-                return "<data>" + writer.ToString() + "</data>";
+                return todata ? "<data>" + writer.ToString() + "</data>" : writer.ToString();
             }
         }
 
