@@ -116,11 +116,13 @@ public class LibraryTests
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
+        string logFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "application.log");
+        File.Delete(logFile);
         using (MailHelper mail = new MailHelper())
         {
             mail.ExchangeServer = new SmtpClient("localhost", port);
             Assert.False(mail.SendMail(new MailMessage("a@example.org", "b@example.org", "Lost", "Body")));
         }
-        Assert.Contains("MailHelper : SendMail", File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "application.log")));
+        Assert.Contains("MailHelper : SendMail", File.ReadAllText(logFile));
     }
 }
