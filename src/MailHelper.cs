@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Net;
 using System.Net.Mail;
 
@@ -12,7 +13,7 @@ namespace Org.Utils
         {
             ExchangeServer = new SmtpClient("mail-01.corp.example");
             ExchangeServer.UseDefaultCredentials = false;
-            ExchangeServer.Credentials = new NetworkCredential("<smtp-user>", "<smtp-password>");
+            ExchangeServer.Credentials = new NetworkCredential(ConfigurationManager.AppSettings["SmtpUser"], ConfigurationManager.AppSettings["SmtpPassword"]);
             ExchangeServer.Port = 25;
         }
 

@@ -41,7 +41,8 @@ namespace Org.Utils
             using (var writer = new StringWriter())
             {
                 serializer.Serialize(writer, dataobject);
-                return todata ? "<data>" + writer.ToString() + "</data>" : writer.ToString();
+                string xml = writer.ToString();
+                return todata ? "<data>" + xml.Substring(xml.IndexOf("?>") + 2) + "</data>" : xml;
             }
         }
 

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Mail;
 using System.Net.Sockets;
+using System.Xml;
 using netDumbster.smtp;
 using Org.Utils;
 using Xunit;
@@ -69,7 +70,9 @@ public class LibraryTests
         string xml = data.Serialize();
         Assert.Contains("<Name>x</Name>", xml);
         Assert.Equal(xml, data.Serialize(false));
-        Assert.Equal("<data>" + xml + "</data>", data.Serialize(true));
+        var doc = new XmlDocument();
+        doc.LoadXml(data.Serialize(true));
+        Assert.Equal("x", doc.SelectSingleNode("/data/Item/Name").InnerText);
         Item back = data.Deserialize(xml);
         Assert.Equal("x", back.Name);
         Assert.Equal(2, back.Count);
@@ -103,6 +106,7 @@ public class LibraryTests
         using (SimpleSmtpServer server = SimpleSmtpServer.Start())
         using (MailHelper mail = new MailHelper())
         {
+            Assert.Equal("tester", ((NetworkCredential)mail.ExchangeServer.Credentials).UserName);
             mail.ExchangeServer = new SmtpClient("localhost", server.Configuration.Port);
             Assert.True(mail.SendMail(new MailMessage("a@example.org", "b@example.org", "Hello", "Body")));
             Assert.Equal("Hello", server.ReceivedEmail.Single().Subject);
