@@ -10,16 +10,16 @@ namespace Org.Utils
             //// This is one implementation of the abstract class SHA1.
             StringBuilder Sb = new StringBuilder();
 
-            using (SHA1 sha256 = SHA1.Create())
+            using (SHA1 sha1 = SHA1.Create())
             {
                 UTF8Encoding encoding = new UTF8Encoding();
                 byte[] bytes = encoding.GetBytes(password);
-                byte[] result = sha256.ComputeHash(bytes);
+                byte[] result = sha1.ComputeHash(bytes);
 
                 foreach (byte b in result)
                 {
                     // "x2" Formats the data as Hexadecimal vs. "d2"=decimal
-                    Sb.Append(string.Format(b.ToString("x2")));
+                    Sb.Append(b.ToString("x2"));
                 }
             }
             return Sb.ToString();
